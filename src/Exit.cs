@@ -44,6 +44,6 @@ public class Exit : MonoBehaviour
 	}
     public void OnLogOut()
     {
-        ((PlayGamesPlatform)(Social.Active)).SignOut();
+        (Social.Active as PlayGamesPlatform)?.SignOut();
     }
 }

@@ -12,6 +12,7 @@ public partial class NetworkPlayer : NetworkBehaviour
     
     [SyncVar] public bool PermitKick;
     [SyncVar] public bool Kicking;
+    [SyncVar] public Vector3 SyncPos;
 
     public AudioSource BGM, Effect;
     public NetworkAnimator NetAnim;
