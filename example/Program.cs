@@ -86,6 +86,8 @@ public static class Program
             s.AppendLine($"Sky offset {em.Sky.material.mainTextureOffset.x:0.00}, light {em.MapLight.color.r:0.00}, cloud x {em.Cloud.transform.position.x:0}{(em.Cloud.Hide ? " hidden" : "")}");
             s.AppendLine($"Music {(gm.PC.BGM.isPlaying ? "on" : "off")} vol {gm.PC.BGM.volume} pitch {gm.PC.BGM.pitch:0.000}, SFX vol {gm.PC.KickEffectSound.volume}");
         }
+        var team = Object.FindObjectOfType<SelectTeam>();
+        if (team) s.AppendLine($"Team {team.iTeamNum} picked");
         var player = Object.FindObjectOfType<NetworkPlayer>();
         if (player) s.AppendLine($"Player of team {player.iTeamNum} at x {player.transform.position.x}{(player.isLocalPlayer ? " (local)" : "")}");
         if (BannerView.Shown.Count > 0) s.AppendLine("[banner ad]");
