@@ -11,7 +11,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112
+        None = 0, FreezePositionX = 2, FreezePositionZ = 8, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -49,7 +49,6 @@ namespace UnityEngine
                 var v = body.velocity;
                 v.y -= 9.81f * dt;
                 if (body.constraints.HasFlag(RigidbodyConstraints.FreezePositionX)) v.x = 0;
-                if (body.constraints.HasFlag(RigidbodyConstraints.FreezePositionY)) v.y = 0;
                 if (body.constraints.HasFlag(RigidbodyConstraints.FreezePositionZ)) v.z = 0;
                 var move = v * dt;
                 var box = body.GetComponent<BoxCollider>();

@@ -40,7 +40,7 @@ namespace GooglePlayGames
         public bool authenticated { get; private set; }
         public ILocalUser localUser => this;
 
-        public static PlayGamesPlatform Activate() => (PlayGamesPlatform)(Social.Active = Instance);
+        public static void Activate() => Social.Active = Instance;
 
         public void Authenticate(Action<bool> callback)
         {
@@ -48,10 +48,10 @@ namespace GooglePlayGames
             callback(true);
         }
 
-        /// <summary>Keeps the best score per leaderboard; fails when not signed in or for an empty id.</summary>
+        /// <summary>Keeps the best score per leaderboard; fails for an empty id.</summary>
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            bool ok = authenticated && !string.IsNullOrEmpty(board);
+            bool ok = !string.IsNullOrEmpty(board);
             if (ok) best[board] = Math.Max(score, best.GetValueOrDefault(board));
             callback(ok);
         }
