@@ -83,7 +83,7 @@ public static class Program
             var side = gm.Player.transform.position.x == gm.PC.LeftPosition ? "left" : "right";
             s.AppendLine(gm.Player.activeSelf ? $"Player on the {side}" : "Player gone");
             var em = gm.EM;
-            s.AppendLine($"Sky offset {em.Sky.material.mainTextureOffset.x:0.00}, light {em.MapLight.color.r:0.00}, cloud x {em.Cloud.transform.position.x:0}{(em.Cloud.Hide ? " hidden" : "")}");
+            s.AppendLine($"Sky offset {em.Sky.material.mainTextureOffset.x:0.00}, light {em.MapLight.color.r:0.00}, cloud x {em.Cloud.transform.position.x:0}{(em.Cloud.Hide ? " hidden" : "")}, sky turned {Math.Acos(em.Sky.transform.rotation.w) * 360 / Math.PI:0} deg");
             s.AppendLine($"Music {(gm.PC.BGM.isPlaying ? "on" : "off")} vol {gm.PC.BGM.volume} pitch {gm.PC.BGM.pitch:0.000}, SFX vol {gm.PC.KickEffectSound.volume}");
         }
         var team = Object.FindObjectOfType<SelectTeam>();
