@@ -27,16 +27,19 @@ public partial class NetworkPlayer : NetworkBehaviour
     /// </summary>
     private void Start()
     {
+        if (!isLocalPlayer)
+            return;
+
         SetTeam();
         SetPosition();
+
+        PermitKick = true;
     }
 
     private void Update()
     {
         SendPos();
         KeyInput();
-
-        PermitKick = true;
     }
 
     private void KeyInput()
@@ -106,7 +109,8 @@ public partial class NetworkPlayer : NetworkBehaviour
 
     void SendPos()
     {
-        CmdSendPosToServer();
+        if (isLocalPlayer)
+            CmdSendPosToServer();
         t.position = SyncPos;
     }
     #endregion

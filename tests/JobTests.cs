@@ -336,6 +336,19 @@ public class JobTests
         Assert.Null(GameObject.Find("Lobby"));
         Program.Command("right");
         Assert.Equal(-4, player.transform.position.x);
+        // A kick while the last one still plays is refused until its ResetKick.
+        Input.Press(KeyCode.LeftArrow);
+        Program.Run(0.1f);
+        Input.Press(KeyCode.RightArrow);
+        Program.Run(0.1f);
+        Assert.Equal(-1, player.transform.position.x);
+
+        // Another player's object spawns here: it keeps its own team and the spot its owner sends.
+        var remote = Object.Instantiate(Find<CustomNetworkManager>().playerPrefab, new Vector3(), Quaternion.identity).GetComponent<NetworkPlayer>();
+        remote.SyncPos = new Vector3(1, 2, -6);
+        Program.Run(0.1f);
+        Assert.Equal((0, 1f, -1f), (remote.iTeamNum, remote.transform.position.x, player.transform.position.x));
+        Object.Destroy(remote.gameObject);
 
         Program.Command("stop");
         Assert.Null(Find<NetworkPlayer>());
