@@ -40,8 +40,7 @@ public class BestScoreSystem : MonoBehaviour
         // A failed sign-in ends here, with no score sent and nothing logged.
         if (isSuccess)
         {
-            // ReportScore takes a long, so the cast drops any fractional part of BestScore.
-            Social.ReportScore((long)GM.BestScore, leaderboard_id, (bool success) =>
+            Social.ReportScore(GM.BestScore, leaderboard_id, (bool success) =>
             {
                 if (success)
                 {
