@@ -82,21 +82,19 @@ public class LanguageManager : MonoBehaviour
     {
         // Only static labels are set here. Score, coin and level labels are rewritten every frame
         // in Update.
-        var LanguageNumber = OM.LanguageNumber;
-
-        SettingText.text = SettingStr[LanguageNumber];
-        PauseText.text = PauseStr[LanguageNumber];
+        SettingText.text = SettingStr[OM.LanguageNumber];
+        PauseText.text = PauseStr[OM.LanguageNumber];
 
         // Both copies of the music and SFX labels are set, so each Text array needs at least two
         // elements.
-        MusicText[0].text = MusicStr[LanguageNumber];
-        MusicText[1].text = MusicStr[LanguageNumber];
-        SFXText[0].text = SFXStr[LanguageNumber];
-        SFXText[1].text = SFXStr[LanguageNumber];
-        LanguageText.text = LanguageStr[LanguageNumber];
+        MusicText[0].text = MusicStr[OM.LanguageNumber];
+        MusicText[1].text = MusicStr[OM.LanguageNumber];
+        SFXText[0].text = SFXStr[OM.LanguageNumber];
+        SFXText[1].text = SFXStr[OM.LanguageNumber];
+        LanguageText.text = LanguageStr[OM.LanguageNumber];
 
-        HomeText.text = HomeStr[LanguageNumber];
+        HomeText.text = HomeStr[OM.LanguageNumber];
 
-        OverText.text = OverStr[LanguageNumber];
+        OverText.text = OverStr[OM.LanguageNumber];
     }
 }
