@@ -11,13 +11,13 @@ public class CustomNetworkManager : NetworkManager
     public void OpenHost()
     {
         StartHost();
-        SetActioveLobby(false);
+        SetActiveLobby(false);
     }
 
     public void ConnectClientToServer()
     {
         StartClient();
-        SetActioveLobby(false);
+        SetActiveLobby(false);
     }
 
     public void StopGame()
@@ -25,14 +25,14 @@ public class CustomNetworkManager : NetworkManager
         StopServer();
         StopHost();
         StopClient();
-        SetActioveLobby(true);
+        SetActiveLobby(true);
     }
 
     /// <summary>
     /// The lobby image and the host and client buttons share the flag, and the stop button takes
     /// the opposite, so only one set shows.
     /// </summary>
-    private void SetActioveLobby(bool _bActive)
+    private void SetActiveLobby(bool _bActive)
     {
         Image_LobbyUI.gameObject.SetActive(_bActive);
         Button_Host.SetActive(_bActive);
