@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.Networking;
 
-public partial class NetworkPlayer : NetworkBehaviour
+public class NetworkPlayer : NetworkBehaviour
 {
     private Transform t;
 
