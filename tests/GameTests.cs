@@ -10,12 +10,12 @@ using Object = UnityEngine.Object;
 // The stand-ins keep static state, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, through the example's scenes and the stand-in's frame loop.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, through the example's scenes and the stand-in's frame loop.</summary>
+public class GameTests
 {
     readonly string prefs = Path.GetTempFileName();
 
-    public JobTests()
+    public GameTests()
     {
         PlayerPrefs.path = prefs;
         UnityEngine.Random.InitState(7);
